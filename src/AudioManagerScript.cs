@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityStandardAssets.CrossPlatformInput;
+
+public class AudioManagerScript : MonoBehaviour
+{
+
+    AudioSource[] audiosources;
+    // Use this for initialization
+    void Awake()
+    {
+        // Kept across scene loads so the click sound survives menu changes; a second copy in a
+        // later scene is not removed.
+        DontDestroyOnLoad(this.transform.gameObject);
+        audiosources = GetComponents<AudioSource>();
+    }
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void PlayClick()
+    {
+        // Plays the first AudioSource on this object, which must exist.
+        audiosources[0].Play();
+    }
+}
