@@ -1,9 +1,5 @@
 using UnityEngine;
 
-public enum AI_State
-{
-    NORMAL, AVOID, OVERTAKE
-}
 public class AI_Racer : MonoBehaviour
 {
     public GameObject casterPos;

@@ -22,6 +22,7 @@ public class CarControl : MonoBehaviour {
 
     void Update() {
         HandleInput();
+        UpdateWheelMeshesh();
     }
 
     void UpdateWheelMeshesh() {

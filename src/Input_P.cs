@@ -27,7 +27,7 @@ public class Input_P : MonoBehaviour {
     public bool boosting;
 
     void Awake(){
-        touchInput = true;
+        touchInput = PlayerPrefs.GetInt("isTouch", 1) == 1;
         touchInputHandler = GetComponent<TouchInputHandler>();
     }
 

@@ -32,6 +32,7 @@ public class MenuManagerScript : MonoBehaviour {
     {
 		// Restores normal time in case the scene was left paused.
 		Time.timeScale = 1;
+		LoadingScreen.show ();
 		Application.LoadLevelAsync (name);
 	}
 
