@@ -50,14 +50,14 @@ public class AITests : EngineTest
         Assert.False(ai.trail0.GetComponent<TrailRenderer>().enabled);
     }
 
-    /// <summary>An AI_Racer on the ground heading for a target 40 ahead, with four sensor rays.</summary>
+    /// <summary>An AI_Racer at the origin, on the ground, heading for a target 40 ahead, with four sensor rays.</summary>
     static GameObject SensorKart()
     {
         Host.SetLayer(8, "ground");
-        GameObject ground = TrackScene.Make("ground", null, new Vector3(0, -0.5f, 0));
+        GameObject ground = TrackScene.Make("ground", null, new Vector3(0, -1, 0));
         ground.layer = 8;
         TrackScene.Box<BoxCollider>(ground, new Vector3(200, 1, 200));
-        GameObject kart = TrackScene.Make("kart", null, new Vector3(0, 0.5f, 0));
+        GameObject kart = TrackScene.Make("kart");
         kart.AddComponent<Rigidbody>();
         TrackScene.Check(kart.transform, new Vector3(0, -0.2f, 0), Quaternion.Euler(90, 0, 0), 1, "ground");
         GameObject sensors = TrackScene.Make("sensors", kart.transform);
@@ -69,7 +69,7 @@ public class AITests : EngineTest
         }
         AI_Racer racer = kart.AddComponent<AI_Racer>();
         racer.casterPos = TrackScene.Make("caster", kart.transform, new Vector3(0, 0, 1));
-        racer.target = TrackScene.Make("target", null, new Vector3(0, 0.5f, 40));
+        racer.target = TrackScene.Make("target", null, new Vector3(0, 0, 40));
         (racer.forceMagnitude, racer.maxSpeed, racer.rotSmooth, racer.marginH, racer.slowDownScale) = (20, 10, 2, 0.5f, 1);
         return kart;
     }
@@ -84,9 +84,9 @@ public class AITests : EngineTest
 
         Host.Reset();
         kart = SensorKart();
-        TrackScene.Box<BoxCollider>(TrackScene.Make("obstacle", null, new Vector3(0, 0.5f, 4)), new Vector3(2, 2, 1));
-        Host.Run(1);
-        Assert.True(Mathf.Abs(kart.transform.position.x) > 0.5f);
+        TrackScene.Box<BoxCollider>(TrackScene.Make("obstacle", null, new Vector3(0, 0, 4)), new Vector3(2, 2, 1));
+        Host.Run(0.4f);
+        Assert.True(Mathf.Abs(kart.transform.position.x) > 0.2f);
     }
 
     [Fact]

@@ -40,6 +40,7 @@ public class RaceTests : EngineTest
         {
             Host.Frame();
         }
+        Assert.True(scene.finish.activeSelf);
         Assert.Matches("^You are ([1-5])(st|nd|rd|th)$", scene.result.text);
         Assert.False(scene.hud.enabled);
         Assert.False(GameObject.Find("MultipurposeCameraRig").GetComponent<AutoCam>().enabled);

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public float distance;
-        public Vector3 point;
     }
 
     public static class LayerMask
@@ -38,7 +37,7 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public Vector3 centerOfMass;
-        public float mass = 1;
+        internal float mass = 1;
         public float maxAngularVelocity = 7;
         Vector3 force, torque, velocityChange, angularVelocityChange;
 
@@ -88,7 +87,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         Vector3 Half => Vector3.Scale(transform.lossyScale, size) * 0.5f;
@@ -100,7 +98,7 @@ namespace UnityEngine
             for (int i = 0; i < 8; i++)
             {
                 var local = new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z);
-                corners[i] = transform.TransformPoint(center) + transform.rotation * local;
+                corners[i] = transform.position + transform.rotation * local;
             }
             return corners;
         }
@@ -149,7 +147,7 @@ namespace UnityEngine
         internal float Raycast(Vector3 origin, Vector3 direction)
         {
             Quaternion inverse = Quaternion.Inverse(transform.rotation);
-            Vector3 o = inverse * (origin - transform.TransformPoint(center)), d = inverse * direction, h = Half;
+            Vector3 o = inverse * (origin - transform.position), d = inverse * direction, h = Half;
             float near = float.MinValue, far = float.MaxValue;
             float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { h.x, h.y, h.z };
             for (int i = 0; i < 3; i++)
@@ -195,7 +193,7 @@ namespace UnityEngine
         const int DefaultRaycastLayers = ~(1 << 2);
         static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
-        /// <summary>The nearest box on the mask's layers that the ray hits within maxDistance.</summary>
+        /// <summary>The nearest box on the mask's layers that the ray hits within maxDistance, and its distance.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = DefaultRaycastLayers)
         {
             hitInfo = new RaycastHit();
@@ -205,7 +203,7 @@ namespace UnityEngine
                 float t = ((layerMask >> box.gameObject.layer) & 1) == 0 ? -1 : box.Raycast(origin, dir);
                 if (t >= 0 && t <= maxDistance && (hitInfo.collider == null || t < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { collider = box, distance = t, point = origin + dir * t };
+                    hitInfo = new RaycastHit { collider = box, distance = t };
                 }
             }
             return hitInfo.collider != null;

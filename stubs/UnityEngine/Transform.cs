@@ -13,7 +13,7 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        public Transform root => parent == null ? this : parent.root;
+        internal Transform root => parent == null ? this : parent.root;
 
         public Vector3 position
         {
