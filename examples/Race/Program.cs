@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -34,21 +36,22 @@ static class Program
             {
                 continue;
             }
-            var keys = new System.Collections.Generic.List<KeyCode>();
+            var keys = new List<KeyCode>();
             for (int i = 1; i < words.Length; i++)
             {
                 string[] axis = words[i].Split('=');
                 if (axis.Length == 2)
                 {
-                    Host.SetAxis(axis[0], float.Parse(axis[1]));
+                    Host.SetAxis(axis[0], float.Parse(axis[1], CultureInfo.InvariantCulture));
                 }
                 else
                 {
-                    keys.Add(Enum.Parse<KeyCode>(words[i]));
-                    Host.Press(keys[keys.Count - 1]);
+                    KeyCode key = Enum.Parse<KeyCode>(words[i]);
+                    keys.Add(key);
+                    Host.Press(key);
                 }
             }
-            for (int frames = (int)Math.Round(float.Parse(words[0]) / 0.02f); frames > 0; frames--)
+            for (int frames = (int)Math.Round(float.Parse(words[0], CultureInfo.InvariantCulture) / 0.02f); frames > 0; frames--)
             {
                 Host.Frame();
                 if (scene.countdown.text != countdown && scene.countdown.text != "")
