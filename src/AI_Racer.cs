@@ -268,7 +268,7 @@ casterPos.transform.right * 1 * marginH, Color.cyan, 0.2f);
     void avoidSideCol()
     {
         // Boundaries on both sides only trim the speed factor; with one side hit, the target
-        // shifts away in local x, by 2 units from the left but only 0.2 from the right.
+        // shifts 2 units away in local x.
         if (sensorManager.GetRayCast("ls").HitInfo.collider != null &&
             sensorManager.GetRayCast("rs").HitInfo.collider != null)
         {
@@ -283,7 +283,7 @@ casterPos.transform.right * 1 * marginH, Color.cyan, 0.2f);
         else if (sensorManager.GetRayCast("rs").HitInfo.collider != null)
         {
             Vector3 withRespectToLocal = transform.InverseTransformPoint(targetPos);
-            withRespectToLocal.x -= 0.2f;
+            withRespectToLocal.x -= 2f;
             targetPos = transform.TransformPoint(withRespectToLocal);
         }
     }

@@ -5,11 +5,18 @@ public class AudioManagerScript : MonoBehaviour
 {
 
     AudioSource[] audiosources;
+    static AudioManagerScript instance;
     // Use this for initialization
     void Awake()
     {
         // Kept across scene loads so the click sound survives menu changes; a second copy in a
-        // later scene is not removed.
+        // later scene destroys itself so only the first survives.
+        if (instance)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(this.transform.gameObject);
         audiosources = GetComponents<AudioSource>();
     }

@@ -45,9 +45,8 @@ public class CarControl : MonoBehaviour {
 
         //steering steeringbody
 		Vector3 euler = Steering.transform.localRotation.eulerAngles;
-        // The Z euler angle is set to an axis value in [-1, 1], so the steering body turns by at
-        // most one degree.
-        euler.z = Input.GetAxis("Horizontal");
+        // The steering body turns with the axis, up to MaxSteerAngle degrees on Z.
+        euler.z = MaxSteerAngle * Input.GetAxis("Horizontal");
         Steering.transform.localRotation = Quaternion.Euler(euler);
 
         //Torque and brake and speedlimit

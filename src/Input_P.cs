@@ -57,10 +57,10 @@ public class Input_P : MonoBehaviour {
             }
             else if (Input.GetAxisRaw("Vertical") != 0)
             {
-                // While held, the axis grows without its own bound; GetAxis clamps the ratio to
-                // [-1, 1]. Holding past maxOutTime_v makes the release decay take longer.
+                // While held, the axis grows toward maxOutTime_v and stops there, so a reversal
+                // starts from full deflection.
                 lastSign_v = (int)Mathf.Sign(Input.GetAxisRaw("Vertical"));
-                axis_v += lastSign_v * Time.deltaTime;
+                axis_v = Mathf.Clamp(axis_v + lastSign_v * Time.deltaTime, -maxOutTime_v, maxOutTime_v);
             }
             
             //horizontal
@@ -80,7 +80,7 @@ public class Input_P : MonoBehaviour {
                 // Example: with maxOutTime_h = 0.5, holding right for 0.25 s gives axis_h = 0.25
                 // and GetAxis returns 0.5.
                 lastSign_h = (int)Mathf.Sign(Input.GetAxisRaw("Horizontal"));
-                axis_h += lastSign_h * Time.deltaTime;
+                axis_h = Mathf.Clamp(axis_h + lastSign_h * Time.deltaTime, -maxOutTime_h, maxOutTime_h);
             }
 
             //boost
@@ -108,7 +108,7 @@ public class Input_P : MonoBehaviour {
             else if (touchInputHandler.GetAxisRaw("Vertical") != 0)
             {
                 lastSign_v = (int)Mathf.Sign(touchInputHandler.GetAxisRaw("Vertical"));
-                axis_v += lastSign_v * Time.deltaTime;
+                axis_v = Mathf.Clamp(axis_v + lastSign_v * Time.deltaTime, -maxOutTime_v, maxOutTime_v);
             }
 
             //horizontal
@@ -126,7 +126,7 @@ public class Input_P : MonoBehaviour {
             else if (touchInputHandler.GetAxisRaw("Horizontal") != 0)
             {
                 lastSign_h = (int)Mathf.Sign(touchInputHandler.GetAxisRaw("Horizontal"));
-                axis_h += lastSign_h * Time.deltaTime;
+                axis_h = Mathf.Clamp(axis_h + lastSign_h * Time.deltaTime, -maxOutTime_h, maxOutTime_h);
             }
         }
         

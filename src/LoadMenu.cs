@@ -4,7 +4,7 @@ public class LoadMenu : MonoBehaviour {
     
     /// <summary>
     /// The first launch goes to the tutorial once; later launches load the level saved under the
-    /// "level" key.
+    /// "level" key, or the main menu when none is saved.
     /// </summary>
     void Start()
     {
@@ -17,7 +17,7 @@ public class LoadMenu : MonoBehaviour {
         }
         else
         {
-            Application.LoadLevelAsync(PlayerPrefs.GetString("level"));
+            Application.LoadLevelAsync(PlayerPrefs.GetString("level", "MainMenu"));
         }
     }
 	

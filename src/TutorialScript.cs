@@ -135,10 +135,9 @@ public class TutorialScript : MonoBehaviour {
 			else{
 				timer = 0;
 			}
-			// Timer is not cleared here, so it carries into later states until an input release
-			// resets it.
 			if(timer > minTouchTime-0.2f)
 			{
+				timer = 0;
 				state +=1;
 			}
 			expectingTouch = false;
@@ -172,6 +171,7 @@ public class TutorialScript : MonoBehaviour {
 			// Braking needs the full minTouchTime.
 			if(timer > minTouchTime)
 			{
+				timer = 0;
 				state +=1;
 			}
 			expectingTouch = false;
@@ -208,6 +208,7 @@ public class TutorialScript : MonoBehaviour {
 			// Boost must be held 0.2 s longer than minTouchTime.
 			if(timer > minTouchTime+0.2f)
 			{
+				timer = 0;
 				state +=1;
 			}
 			expectingTouch = false;

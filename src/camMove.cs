@@ -20,7 +20,7 @@ public class camMove : MonoBehaviour
             tick = Time.time;
         }
         
-        transform.Translate(transform.forward * dir * Time.deltaTime * 2f);
+        transform.Translate(Vector3.forward * dir * Time.deltaTime * 2f);
         transform.Rotate(transform.up, 10f * Time.deltaTime);
     }
 }

@@ -92,7 +92,7 @@ public class DrivingTests : EngineTest
     }
 
     [Fact]
-    public void KeyboardThrottleRampsWhileHeldAndDecaysToZeroAfterRelease()
+    public void KeyboardAxesRampToFullWhileHeldDecayAfterReleaseAndReverseAtOnce()
     {
         var scene = new TrackScene();
         Host.Frame();
@@ -103,9 +103,15 @@ public class DrivingTests : EngineTest
         Assert.Equal(1, scene.input.GetAxis("Vertical"));
         Host.SetAxis("Vertical", 0);
         Host.Run(0.2f);
-        Assert.Equal(0.64f, scene.input.GetAxis("Vertical"), 2);
+        Assert.Equal(0.6f, scene.input.GetAxis("Vertical"), 2);
         Host.Run(1);
         Assert.Equal(0, scene.input.GetAxis("Vertical"));
+
+        Host.SetAxis("Horizontal", 1);
+        Host.Run(3);
+        Host.SetAxis("Horizontal", -1);
+        Host.Frame();
+        Assert.Equal(-1, scene.input.GetAxis("Horizontal"));
     }
 
     [Fact]

@@ -193,11 +193,14 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void FirstLaunchGoesToTheTutorialOnce()
+    public void FirstLaunchGoesToTheTutorialOnceThenToTheMainMenu()
     {
         TrackScene.Make("start").AddComponent<LoadMenu>();
         Host.Frame();
         Assert.Equal(("InteractiveTutorial", 1), (Application.loadedLevelName, PlayerPrefs.GetInt("tutShown")));
+        TrackScene.Make("start").AddComponent<LoadMenu>();
+        Host.Frame();
+        Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
     [Fact]

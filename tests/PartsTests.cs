@@ -25,7 +25,7 @@ public class PartsTests : EngineTest
         Assert.Equal(new Vector3(0, -0.5f, 0), body.centerOfMass);
         Assert.Equal(30, control.WheelColliders[0].steerAngle);
         Assert.All(control.WheelColliders, w => Assert.Equal((100f, 50f), (w.motorTorque, w.brakeTorque)));
-        Assert.Equal(1, control.Steering.transform.localRotation.eulerAngles.z, 3);
+        Assert.Equal(30, control.Steering.transform.localRotation.eulerAngles.z, 3);
         Assert.Equal(control.WheelColliders[0].transform.position, control.WheelMeshs[0].transform.position);
         Assert.Equal(30, control.WheelMeshs[0].transform.rotation.eulerAngles.y, 3);
 
@@ -95,6 +95,7 @@ public class PartsTests : EngineTest
         Assert.InRange(car.transform.position.z, 1, 9);
         Assert.NotEqual(Quaternion.identity, wheels.wheelF.transform.localRotation);
         Assert.InRange(cam.transform.position.z, 1.5f, 2.5f);
+        Assert.Equal(0.17f, cam.transform.position.x, 2);
         Assert.Equal(10, cam.transform.rotation.eulerAngles.y, 1);
         manager.PlayClick();
         Assert.True(click.isPlaying);
