@@ -11,11 +11,3 @@ public enum AI_State
     AVOID,
     OVERTAKE,
 }
-
-public enum PICKUPTYPE
-{
-    /// <summary>
-    /// Starts at 1, so a default value of 0 matches no pickup type.
-    /// </summary>
-    BOOST= 1,
-}
