@@ -82,9 +82,9 @@ public class AI_Racer : MonoBehaviour
 
     void FixedUpdate()
     {   
-        Vector3 instance = (targetPos - transform.position);
-        instance.Normalize();
-        Vector3 force = instance * forceMagnitude;
+        Vector3 direction = (targetPos - transform.position);
+        direction.Normalize();
+        Vector3 force = direction * forceMagnitude;
 
         // Speed cap shrinks as velocity turns away from the target's heading: 0° gives 1, 90°
         // gives 1 - 0.5^0.7 ≈ 0.38, and 180° gives 0.
@@ -124,20 +124,20 @@ public class AI_Racer : MonoBehaviour
             case AI_State.AVOID:
                 // A far-off starting point, so any real evade target found below wins the distance
                 // comparison.
-                Vector3 evadeTargetCenter = transform.position * float.MaxValue;
+                Vector3 evadeTargetLeft = transform.position * float.MaxValue;
                 if (sensorManager.GetRayCast("lfs").HitInfo.collider != null)
                 {
                     // Tries stepping left and right of the obstacle and keeps whichever candidate
                     // is nearer to this kart.
-                    Vector3 evadeTargetCenterLeft = findEvadeTarget(1, sensorManager.GetRayCast("lfs").HitInfo, sensorManager.GetRayCast("lfs").HitInfo.distance);
-                    Vector3 evadeTargetCenterRight = findEvadeTarget(-1, sensorManager.GetRayCast("lfs").HitInfo, sensorManager.GetRayCast("lfs").HitInfo.distance);
-                    if (Vector3.Distance(transform.position, evadeTargetCenterLeft) < Vector3.Distance(transform.position, evadeTargetCenterRight))
+                    Vector3 evadeTargetLeftLeft = findEvadeTarget(1, sensorManager.GetRayCast("lfs").HitInfo, sensorManager.GetRayCast("lfs").HitInfo.distance);
+                    Vector3 evadeTargetLeftRight = findEvadeTarget(-1, sensorManager.GetRayCast("lfs").HitInfo, sensorManager.GetRayCast("lfs").HitInfo.distance);
+                    if (Vector3.Distance(transform.position, evadeTargetLeftLeft) < Vector3.Distance(transform.position, evadeTargetLeftRight))
                     {
-                        evadeTargetCenter = evadeTargetCenterLeft;
+                        evadeTargetLeft = evadeTargetLeftLeft;
                     }
                     else
                     {
-                        evadeTargetCenter = evadeTargetCenterRight;
+                        evadeTargetLeft = evadeTargetLeftRight;
                     }
 
                 }
@@ -160,9 +160,9 @@ public class AI_Racer : MonoBehaviour
 
                 // With both sensors hit, the nearer evade target wins; with neither, both stay at
                 // the far-off point.
-                if(Vector3.Distance(transform.position, evadeTargetCenter) < Vector3.Distance(transform.position, evadeTargetRight))
+                if(Vector3.Distance(transform.position, evadeTargetLeft) < Vector3.Distance(transform.position, evadeTargetRight))
                 {
-                    this.targetPos = evadeTargetCenter;
+                    this.targetPos = evadeTargetLeft;
                 }
                 else
                 {

@@ -141,10 +141,10 @@ public class RaceManagerScript : MonoBehaviour
 
             // The int overload of Random.Range excludes the maximum, so two or three rivals get
             // the stronger rubber band.
-            var count2=Random.Range(2,4);
-            while(count2>0)
+            var rivalsToBand=Random.Range(2,4);
+            while(rivalsToBand>0)
             {
-                // Indices 0 to 4 assume at least five racers. If fewer than count2 rivals are
+                // Indices 0 to 4 assume at least five racers. If fewer than rivalsToBand rivals are
                 // eligible, this loop never ends.
                 var i = Random.Range(0,5);
 
@@ -153,7 +153,7 @@ public class RaceManagerScript : MonoBehaviour
                 if(racers[i].name != "player" && racers[i].GetComponent<VehicleRaceLogic>().maxRubberBanding != maxRuberbandValue)
                 {
                     racers[i].GetComponent<VehicleRaceLogic>().maxRubberBanding = maxRuberbandValue;
-                    count2--;
+                    rivalsToBand--;
                 }
 
             }

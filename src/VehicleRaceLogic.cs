@@ -167,16 +167,16 @@ public class VehicleRaceLogic : MonoBehaviour
     /// </summary>
     void checklap()
     {
-        bool flap = true;
+        bool lapComplete = true;
         foreach (bool cp in cpVisList)
         {
             if (cp == false)
             {
-                flap = false;
+                lapComplete = false;
             }
         }
 
-        if (flap)
+        if (lapComplete)
         {
             cpVisList = new bool[cpNo];
             lastCP = 0;
