@@ -59,7 +59,7 @@ public class Input_P : MonoBehaviour {
             {
                 // While held, the axis grows toward maxOutTime_v and stops there, so a reversal
                 // starts from full deflection.
-                lastSign_v = (int)Mathf.Sign(Input.GetAxisRaw("Vertical"));
+                lastSign_v = Mathf.Sign(Input.GetAxisRaw("Vertical"));
                 axis_v = Mathf.Clamp(axis_v + lastSign_v * Time.deltaTime, -maxOutTime_v, maxOutTime_v);
             }
             
@@ -79,7 +79,7 @@ public class Input_P : MonoBehaviour {
             {
                 // Example: with maxOutTime_h = 0.5, holding right for 0.25 s gives axis_h = 0.25
                 // and GetAxis returns 0.5.
-                lastSign_h = (int)Mathf.Sign(Input.GetAxisRaw("Horizontal"));
+                lastSign_h = Mathf.Sign(Input.GetAxisRaw("Horizontal"));
                 axis_h = Mathf.Clamp(axis_h + lastSign_h * Time.deltaTime, -maxOutTime_h, maxOutTime_h);
             }
 
@@ -107,7 +107,7 @@ public class Input_P : MonoBehaviour {
             }
             else if (touchInputHandler.GetAxisRaw("Vertical") != 0)
             {
-                lastSign_v = (int)Mathf.Sign(touchInputHandler.GetAxisRaw("Vertical"));
+                lastSign_v = Mathf.Sign(touchInputHandler.GetAxisRaw("Vertical"));
                 axis_v = Mathf.Clamp(axis_v + lastSign_v * Time.deltaTime, -maxOutTime_v, maxOutTime_v);
             }
 
@@ -125,7 +125,7 @@ public class Input_P : MonoBehaviour {
             }
             else if (touchInputHandler.GetAxisRaw("Horizontal") != 0)
             {
-                lastSign_h = (int)Mathf.Sign(touchInputHandler.GetAxisRaw("Horizontal"));
+                lastSign_h = Mathf.Sign(touchInputHandler.GetAxisRaw("Horizontal"));
                 axis_h = Mathf.Clamp(axis_h + lastSign_h * Time.deltaTime, -maxOutTime_h, maxOutTime_h);
             }
         }

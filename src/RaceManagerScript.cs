@@ -93,8 +93,7 @@ public class RaceManagerScript : MonoBehaviour
         newVehicle.transform.SetParent(player.transform);
         // This offset and the 90 degree turn line the model up inside the player rig. Child names
         // like "Steering/wheelF" must exist in each prefab.
-        var localVehPos = new Vector3(0, -0.65f, 0);
-        newVehicle.transform.localPosition = localVehPos;
+        newVehicle.transform.localPosition = new Vector3(0, -0.65f, 0);
         newVehicle.transform.localRotation = Quaternion.Euler(0, 90, 0);
 
         player.GetComponent<WheelRotation>().wheelF  = newVehicle.transform.Find("Steering/wheelF").gameObject;
